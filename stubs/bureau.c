@@ -82,12 +82,13 @@ static int enfant(int i, int index)
 /* Copies the field that starts at source, up to '|' or the end, as UTF-16; returns its end. */
 static const char *copier(uint16_t *dest, size_t taille, const char *source)
 {
-    size_t n = strcspn(source, "|"), reste = (taille - 1) * sizeof *dest;
+    const char *fin = source + strcspn(source, "|");
+    size_t n = fin - source, reste = (taille - 1) * sizeof *dest;
     char *entree = (char *)source, *sortie = (char *)dest;
     iconv_t cd = iconv_open("UTF-16LE", "UTF-8");
     iconv(cd, &entree, &n, &sortie, &reste);
     iconv_close(cd);
-    return source + strcspn(source, "|");
+    return fin;
 }
 
 int32_t EnumWindows(EnumThreadWindowsCallback callback, void *param)
