@@ -196,6 +196,14 @@ namespace APIs
             Arbre.SelectedNode.Remove();
         }
 
+        private void Arbre_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            // Un clic droit sélectionne le noeud cliqué, pour que le menu contextuel supprime
+            // celui-ci et non le noeud sélectionné auparavant.
+            if (e.Button == MouseButtons.Right)
+                Arbre.SelectedNode = e.Node;
+        }
+
         private void BtCharger_Click(object sender, EventArgs e)
         {
             
@@ -288,6 +296,7 @@ namespace APIs
             this.Arbre.Name = "Arbre";
             this.Arbre.Size = new System.Drawing.Size(806, 640);
             this.Arbre.TabIndex = 0;
+            this.Arbre.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.Arbre_NodeMouseClick);
             // 
             // contextMenuStrip1
             // 

@@ -96,6 +96,13 @@ namespace APIs
             supprimer();
             Assert.Equal(new[] { "1 Calculatrice [frame]", "  4 Résultat [text]", "5 Éditeur [frame]" },
                 Noeuds(Arbre.Nodes[0].Nodes));
+
+            // Un clic droit sur un autre noeud que le noeud sélectionné : c'est le noeud cliqué qui part
+            Arbre.SelectedNode = Arbre.Nodes[0].Nodes[0];
+            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Arbre,
+                new object[] { new TreeNodeMouseClickEventArgs(Arbre.Nodes[0].Nodes[1], MouseButtons.Right, 1, 0, 0) });
+            supprimer();
+            Assert.Equal(new[] { "1 Calculatrice [frame]", "  4 Résultat [text]" }, Noeuds(Arbre.Nodes[0].Nodes));
         }
 
         [Fact]
