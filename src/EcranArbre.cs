@@ -239,9 +239,6 @@ namespace APIs
                 // boucle d'enregistrement des noeuds catégories
                 foreach (TreeNode node in Arbre.Nodes[0].Nodes)
                 {
-
-                    AccessibleContextInfo infos = ((NodeInfo)node.Tag).AccessibleC;
-
                     xml.Fenetres.AppendChild(GetNodeXml(xml.Fenetres, node, xml, "fenetre"));
                 }
                     
