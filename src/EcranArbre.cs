@@ -31,7 +31,7 @@ namespace APIs
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         private ContextMenuStrip contextMenuStrip1;
-        private ToolStripMenuItem eventsToolStripMenuItem;
+        private ToolStripMenuItem supprimerCeNoeudToolStripMenuItem;
         private Button BtCharger;
         private Button BtTerminer;
         private ToolTip toolTip1;
@@ -276,7 +276,7 @@ namespace APIs
             this.components = new System.ComponentModel.Container();
             this.Arbre = new System.Windows.Forms.TreeView();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.eventsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.supprimerCeNoeudToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.BtCharger = new System.Windows.Forms.Button();
             this.BtTerminer = new System.Windows.Forms.Button();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -299,16 +299,16 @@ namespace APIs
             // 
             this.contextMenuStrip1.ImageScalingSize = new System.Drawing.Size(20, 20);
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.eventsToolStripMenuItem});
+            this.supprimerCeNoeudToolStripMenuItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(213, 28);
             this.contextMenuStrip1.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.contextMenuStrip1_ItemClicked);
             // 
-            // eventsToolStripMenuItem
+            // supprimerCeNoeudToolStripMenuItem
             // 
-            this.eventsToolStripMenuItem.Name = "eventsToolStripMenuItem";
-            this.eventsToolStripMenuItem.Size = new System.Drawing.Size(212, 24);
-            this.eventsToolStripMenuItem.Text = "Supprimer ce noeud";
+            this.supprimerCeNoeudToolStripMenuItem.Name = "supprimerCeNoeudToolStripMenuItem";
+            this.supprimerCeNoeudToolStripMenuItem.Size = new System.Drawing.Size(212, 24);
+            this.supprimerCeNoeudToolStripMenuItem.Text = "Supprimer ce noeud";
             // 
             // BtCharger
             // 
