@@ -15,12 +15,9 @@ namespace APIs
             // The optional first argument sets the folder the save dialog opens in.
             if (args.Length > 0)
                 {
-                string chaine = args[0];
                 // Forward slashes become backslashes, so a path such as "C:/data" becomes
                 // "C:\data".
-                chaine = chaine.Replace("/", "\\");
-
-                EcranArbre.chemin = chaine;
+                EcranArbre.chemin = args[0].Replace("/", "\\");
                 }
 
             Application.EnableVisualStyles();
